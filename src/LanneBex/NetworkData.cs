@@ -69,6 +69,44 @@ namespace LanneBex
         unable_join_battle = 101,       // battle is playing, and unable to join
 	};
 
+    public enum ERoomType
+    {
+        k_ERoomTypePublic = 0,
+        k_ERoomTypePrivate = 1
+    };
+
+    /// <summary>
+    /// How a room list filter compares the room's value under the key with the filter's value.
+    /// </summary>
+    public enum ERoomComparison
+    {
+        k_ERoomComparisonEqualToOrLessThan = -2,
+        k_ERoomComparisonLessThan = -1,
+        k_ERoomComparisonEqual = 0,
+        k_ERoomComparisonGreaterThan = 1,
+        k_ERoomComparisonEqualToOrGreaterThan = 2,
+        k_ERoomComparisonNotEqual = 3
+    };
+
+    /// <summary>
+    /// The type a room data value is kept under.
+    /// </summary>
+    public enum DataType
+    {
+        DATA_TYPE_STRING = 0,
+        DATA_TYPE_INT = 1
+    };
+
+    /// <summary>
+    /// The game and room a friend plays in: 8 + 8 = 16 bytes.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct FriendGameInfo_t
+    {
+        public long m_gameID;
+        public long m_roomID;
+    };
+
     public enum MemberState
     {
         MEMBER_ENTERED = 1,

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using FuzeSDK;
+using static FuzeSDK;
 
 namespace tv.lannebex.sdk
 {
