@@ -132,7 +132,6 @@ namespace LanneBex
         static extern bool IFuzeMatchmaking_SetRoomType(long roomId, int eRoomType);
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "IFuzeMatchmaking_GetRoomType")]
-        [return: MarshalAs(UnmanagedType.I1)]
         static extern int IFuzeMatchmaking_GetRoomType(long roomId);
 
         /// <summary>
