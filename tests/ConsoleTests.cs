@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ConsoleStandIn;
-using tv.lannebex.sdk;
 using UnityEngine;
 using Xunit;
 
