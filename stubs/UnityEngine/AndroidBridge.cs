@@ -48,11 +48,11 @@ namespace UnityEngine
 			return "L" + JavaClasses.ByName.First(each => each.Value == type).Key.Replace('.', '/') + ";";
 		}
 
-		private static string Signature(MethodBase method)
-		{
-			Type returned = method is MethodInfo info ? info.ReturnType : typeof(void);
-			return "(" + string.Concat(method.GetParameters().Select(each => Descriptor(each.ParameterType))) + ")" + Descriptor(returned);
-		}
+		/// <summary>What the method returns; void for a constructor.</summary>
+		internal static Type Returned(MethodBase method) => method is MethodInfo info ? info.ReturnType : typeof(void);
+
+		private static string Signature(MethodBase method) =>
+			"(" + string.Concat(method.GetParameters().Select(each => Descriptor(each.ParameterType))) + ")" + Descriptor(Returned(method));
 
 		public static IntPtr FindClass(string name)
 		{
@@ -155,7 +155,7 @@ namespace UnityEngine
 			foreach (T member in members)
 			{
 				ParameterInfo[] parameters = member.GetParameters();
-				Type returned = member is MethodInfo info ? info.ReturnType : typeof(void);
+				Type returned = AndroidJNI.Returned(member);
 				bool fits = parameters.Length == values.Length
 					&& Enumerable.Range(0, values.Length).All(k => values[k] == null
 						? !parameters[k].ParameterType.IsValueType

@@ -112,6 +112,7 @@ namespace ConsoleStandIn
 		public static bool SupportedHardware;
 		public static readonly List<JavaCall> Calls = new List<JavaCall>();
 
+		private static readonly string saveDataDir = Path.Combine(Path.GetTempPath(), "fuze-console", "savedata");
 		private static readonly Dictionary<(long, string), int> achievements = new Dictionary<(long, string), int>();
 		private static string developerId;
 
@@ -184,13 +185,13 @@ namespace ConsoleStandIn
 		public static string getSaveDataDirStr()
 		{
 			Record(nameof(getSaveDataDirStr));
-			return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "fuze-console", "savedata")).FullName;
+			return Directory.CreateDirectory(saveDataDir).FullName;
 		}
 
 		public static string getUserRootDirStr(long userId)
 		{
 			Record(nameof(getUserRootDirStr), userId);
-			return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "fuze-console", "savedata", userId.ToString())).FullName;
+			return Directory.CreateDirectory(Path.Combine(saveDataDir, userId.ToString())).FullName;
 		}
 
 		public static void putGameAchievement(long userId, string achieveId, int status, long curVal)
