@@ -87,12 +87,27 @@ namespace LanneBexFuze.Tests
         [Fact]
         public void PurchaseAndLicenceRequestsReachTheConsole()
         {
+            if (GameObject.Find("LanneBexObject") == null)
+            {
+                new GameObject("LanneBexObject").AddComponent<LanneBexObject>();
+            }
+            Reply<string> licence = new Reply<string>();
+            FuzeSDK.getAuthenticationListener()[5] = licence;
+            Reply<FuzeSDK.PurchaseResult> purchase = new Reply<FuzeSDK.PurchaseResult>(), purchaseEx = new Reply<FuzeSDK.PurchaseResult>();
+            FuzeSDK.getPurchaseListener()[6] = purchase;
+            FuzeSDK.getPurchaseListener()[7] = purchaseEx;
+
             FuzeUnityPlugin.requestAuthentication("full-game", 1001, 5);
             AssertCalled("requestAuthentication", "full-game", 1001L, 5);
             FuzeUnityPlugin.requestPurchase(1001, "gem", 2, "order-1", 9, "extra", 6);
             AssertCalled("requestPurchase", 1001L, "gem", 2, "order-1", 9L, "extra", 6);
             FuzeUnityPlugin.requestPurchaseEx(1001, true, "gem", 3, "order-2", 9, "extra", 7);
             AssertCalled("requestPurchaseEx", 1001L, true, "gem", 3, "order-2", 9L, "extra", 7);
+
+            Assert.Equal((FuzeUnityPluginJava.RefusedCode, FuzeUnityPluginJava.LicenceRefusedText), Assert.Single(licence.Got));
+            Assert.Equal((FuzeUnityPluginJava.RefusedCode, FuzeUnityPluginJava.UnpaidText), Assert.Single(purchase.Got));
+            Assert.Equal((FuzeUnityPluginJava.RefusedCode, FuzeUnityPluginJava.UnpaidText), Assert.Single(purchaseEx.Got));
+            Assert.False(FuzeSDK.getAuthenticationListener().ContainsKey(5) || FuzeSDK.getPurchaseListener().ContainsKey(6) || FuzeSDK.getPurchaseListener().ContainsKey(7));
             FuzeUnityPlugin.backSendStatus(1001, "flow-1", true);
             AssertCalled("backSendStatus", 1001L, "flow-1", true);
         }

@@ -1,7 +1,8 @@
 // Stand-in for the console's Java plugin (tv/lannebex/sdk/FuzeUnityPlugin) and the Java objects it
 // takes and hands out, reached through the Android bridge stand-in. It answers the synchronous calls
-// from its state, which a test sets, and records every call in Calls. It sends no replies (those
-// come as messages to LanneBexObject) and grants no purchase and no licence.
+// from its state, which a test sets, and records every call in Calls. It answers purchases unpaid and
+// refuses licences, by a message to the scene object LanneBexObject as the console does; nothing makes
+// it answer success. It sends no other replies.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -207,14 +208,32 @@ namespace ConsoleStandIn
 			return achievements.TryGetValue((userId, achieveId), out int status) && status == 1;
 		}
 
-		public static void requestAuthentication(string productCode, long userId, int hashCode) =>
+		public const int RefusedCode = 1;
+		public const string UnpaidText = "console stand-in: nothing was paid";
+		public const string LicenceRefusedText = "console stand-in: the licence is refused";
+
+		/// <summary>Sends a failure reply to the scene object LanneBexObject, if there is one.</summary>
+		private static void Refuse(string type, int hashCode, string text) =>
+			UnityEngine.GameObject.Find("LanneBexObject")?.SendMessage("OnMessageResponed",
+				"response{type:" + type + ",hash:" + hashCode + ",result:failure,param{" + RefusedCode + "," + text + "}}");
+
+		public static void requestAuthentication(string productCode, long userId, int hashCode)
+		{
 			Record(nameof(requestAuthentication), productCode, userId, hashCode);
+			Refuse("Authentication", hashCode, LicenceRefusedText);
+		}
 
-		public static void requestPurchase(long userId, string productCode, int number, string orderNo, long gameServerId, string extendInfo, int hashCode) =>
+		public static void requestPurchase(long userId, string productCode, int number, string orderNo, long gameServerId, string extendInfo, int hashCode)
+		{
 			Record(nameof(requestPurchase), userId, productCode, number, orderNo, gameServerId, extendInfo, hashCode);
+			Refuse("Purchase", hashCode, UnpaidText);
+		}
 
-		public static void requestPurchaseEx(long userId, bool needTips, string productCode, int number, string orderNo, long gameServerId, string extendInfo, int hashCode) =>
+		public static void requestPurchaseEx(long userId, bool needTips, string productCode, int number, string orderNo, long gameServerId, string extendInfo, int hashCode)
+		{
 			Record(nameof(requestPurchaseEx), userId, needTips, productCode, number, orderNo, gameServerId, extendInfo, hashCode);
+			Refuse("Purchase", hashCode, UnpaidText);
+		}
 
 		public static void backSendStatus(long userId, string flowNo, bool gameProps) => Record(nameof(backSendStatus), userId, flowNo, gameProps);
 
