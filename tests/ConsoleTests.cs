@@ -47,7 +47,7 @@ namespace LanneBexFuze.Tests
         static void Respond(string type, int hash, string result, string param) =>
             receiver.SendMessage("OnMessageResponed", "response{type:" + type + ",hash:" + hash + ",result:" + result + ",param{" + param + "}}");
 
-        static Reply<T> Pending<T>(Dictionary<int, FuzeSDK.IFuzeListener<T>> pending, int hash)
+        internal static Reply<T> Pending<T>(Dictionary<int, FuzeSDK.IFuzeListener<T>> pending, int hash)
         {
             Reply<T> reply = new Reply<T>();
             pending[hash] = reply;

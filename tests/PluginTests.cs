@@ -91,11 +91,9 @@ namespace LanneBexFuze.Tests
             {
                 new GameObject("LanneBexObject").AddComponent<LanneBexObject>();
             }
-            Reply<string> licence = new Reply<string>();
-            FuzeSDK.getAuthenticationListener()[5] = licence;
-            Reply<FuzeSDK.PurchaseResult> purchase = new Reply<FuzeSDK.PurchaseResult>(), purchaseEx = new Reply<FuzeSDK.PurchaseResult>();
-            FuzeSDK.getPurchaseListener()[6] = purchase;
-            FuzeSDK.getPurchaseListener()[7] = purchaseEx;
+            Reply<string> licence = ConsoleMessageTests.Pending(FuzeSDK.getAuthenticationListener(), 5);
+            Reply<FuzeSDK.PurchaseResult> purchase = ConsoleMessageTests.Pending(FuzeSDK.getPurchaseListener(), 6);
+            Reply<FuzeSDK.PurchaseResult> purchaseEx = ConsoleMessageTests.Pending(FuzeSDK.getPurchaseListener(), 7);
 
             FuzeUnityPlugin.requestAuthentication("full-game", 1001, 5);
             AssertCalled("requestAuthentication", "full-game", 1001L, 5);
