@@ -117,6 +117,9 @@ static void Copy(char *to, size_t size, const std::string &from)
 
 static bool Has(const std::vector<i64> &ids, i64 id) { return std::find(ids.begin(), ids.end(), id) != ids.end(); }
 
+// The id at that index of a requested list, or 0 past its ends.
+static i64 At(const std::vector<i64> &ids, int index) { return index >= 0 && (size_t)index < ids.size() ? ids[index] : 0; }
+
 static void Drop(std::vector<i64> &ids, i64 id) { ids.erase(std::remove(ids.begin(), ids.end(), id), ids.end()); }
 
 static Room *FindRoom(i64 id)
@@ -299,7 +302,7 @@ EXPORT int IFuzeMatchmaking_RequestRoomList()
 
 EXPORT i64 IFuzeMatchmaking_GetRoomIdByIndex(int index)
 {
-    return index >= 0 && (size_t)index < roomList.size() ? roomList[index] : 0;
+    return At(roomList, index);
 }
 
 // ---- Rooms and members --------------------------------------------------------------------
@@ -679,7 +682,7 @@ EXPORT int IFuzeMatchmaking_RequestGroupList()
 
 EXPORT i64 IFuzeMatchmaking_GetGroupIDByIndex(int index)
 {
-    return index >= 0 && (size_t)index < groupList.size() ? groupList[index] : 0;
+    return At(groupList, index);
 }
 
 EXPORT i64 IFuzeMatchmaking_GetCurrentGroupID() { return currentGroup; }
@@ -712,7 +715,7 @@ EXPORT uint32_t IFuzeFriends_RequestFriendList(BOOL32 online)
 
 EXPORT i64 IFuzeFriends_GetFriendByIndex(int index)
 {
-    return index >= 0 && (size_t)index < friendList.size() ? friendList[index] : 0;
+    return At(friendList, index);
 }
 
 EXPORT int IFuzeFriends_GetFriendPersonaState(i64 userId)
