@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 
@@ -301,9 +302,9 @@ public class LanneBexObject : MonoBehaviour
 						if(FuzeSDK.getGetGameStatListener().ContainsKey(hashValue))
 						{
 							FuzeSDK.GetStatDataItem gdd = new FuzeSDK.GetStatDataItem();
-							// float.Parse and long.Parse use the current culture and throw on bad
-							// input, which stops all further handling of this message.
-							gdd.setValue(float.Parse(match2.Groups[1].Value));
+							// The value is read with a decimal point whatever the device's language;
+							// bad input throws, which stops all further handling of this message.
+							gdd.setValue(float.Parse(match2.Groups[1].Value, CultureInfo.InvariantCulture));
 							gdd.setCreateTime(long.Parse(match2.Groups[2].Value));
 							gdd.setAppStatId(match2.Groups[3].Value);
 							gdd.setAppId(long.Parse(match2.Groups[4].Value));
@@ -355,7 +356,7 @@ public class LanneBexObject : MonoBehaviour
 					foreach (Match match2 in listMatch)
 					{
 						FuzeSDK.GetStatDataItem gdd = new FuzeSDK.GetStatDataItem();
-						gdd.setValue(float.Parse(match2.Groups[1].Value));
+						gdd.setValue(float.Parse(match2.Groups[1].Value, CultureInfo.InvariantCulture));
 						gdd.setCreateTime(long.Parse(match2.Groups[2].Value));
 						gdd.setAppStatId(match2.Groups[3].Value);
 						gdd.setAppId(long.Parse(match2.Groups[4].Value));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ConsoleStandIn;
@@ -136,20 +137,30 @@ namespace LanneBexFuze.Tests
         [Fact]
         public void GameStatRepliesAreParsed()
         {
-            Reply<string> sync = Pending(FuzeSDK.getSyncGameStatListener(), 11);
-            Respond("SyncGameStat", 11, "success", "ok");
-            Assert.Equal("ok", Assert.Single(sync.Got));
+            // A device whose language writes a decimal comma still reads the console's decimal points.
+            CultureInfo device = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                Reply<string> sync = Pending(FuzeSDK.getSyncGameStatListener(), 11);
+                Respond("SyncGameStat", 11, "success", "ok");
+                Assert.Equal("ok", Assert.Single(sync.Got));
 
-            Reply<FuzeSDK.GetStatDataItem> one = Pending(FuzeSDK.getGetGameStatListener(), 12);
-            Respond("GetGameStat", 12, "success", "1.5,1700,lvl,9");
-            FuzeSDK.GetStatDataItem item = (FuzeSDK.GetStatDataItem)Assert.Single(one.Got);
-            Assert.Equal((1.5f, 1700L, "lvl", 9L), (item.getValue(), item.getCreateTime(), item.getAppStatId(), item.getAppId()));
+                Reply<FuzeSDK.GetStatDataItem> one = Pending(FuzeSDK.getGetGameStatListener(), 12);
+                Respond("GetGameStat", 12, "success", "1.5,1700,lvl,9");
+                FuzeSDK.GetStatDataItem item = (FuzeSDK.GetStatDataItem)Assert.Single(one.Got);
+                Assert.Equal((1.5f, 1700L, "lvl", 9L), (item.getValue(), item.getCreateTime(), item.getAppStatId(), item.getAppId()));
 
-            Reply<List<FuzeSDK.GetStatDataItem>> list = Pending(FuzeSDK.getGetGameStatListListener(), 13);
-            Respond("GetGameStatList", 13, "success", "{1.5,1700,lvl,9},{2,1701,xp,9}");
-            List<FuzeSDK.GetStatDataItem> items = (List<FuzeSDK.GetStatDataItem>)Assert.Single(list.Got);
-            Assert.Equal(new[] { "lvl", "xp" }, items.Select(each => each.getAppStatId()));
-            Assert.Equal(2f, items[1].getValue());
+                Reply<List<FuzeSDK.GetStatDataItem>> list = Pending(FuzeSDK.getGetGameStatListListener(), 13);
+                Respond("GetGameStatList", 13, "success", "{1.5,1700,lvl,9},{2,1701,xp,9}");
+                List<FuzeSDK.GetStatDataItem> items = (List<FuzeSDK.GetStatDataItem>)Assert.Single(list.Got);
+                Assert.Equal(new[] { "lvl", "xp" }, items.Select(each => each.getAppStatId()));
+                Assert.Equal(new[] { 1.5f, 2f }, items.Select(each => each.getValue()));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = device;
+            }
         }
 
         [Fact]

@@ -45,6 +45,10 @@ namespace LanneBexFuze.Tests
             Assert.Equal("bob", FuzeUnityPlugin.getUserName(2));
             Assert.Null(FuzeUnityPlugin.getUserName(3));
             Assert.Equal(1001, FuzeUnityPlugin.getUserId(1));
+            // Each call looks the class up again and keeps one reference to it, not one more a call.
+            int classReferences = AndroidJNI.ReferencesTo(typeof(FuzeUnityPluginJava));
+            Assert.Equal(1002, FuzeUnityPlugin.getUserId(2));
+            Assert.Equal(classReferences, AndroidJNI.ReferencesTo(typeof(FuzeUnityPluginJava)));
             Assert.Equal("4", FuzeUnityPlugin.getUserAvatarId(2));
             Assert.Equal(77, FuzeUnityPlugin.getGameId());
 

@@ -9,7 +9,8 @@ namespace LanneBex
 	#region FuzeFriendSDK
 		private const string NativeLibraryName = "fuzeapi";
 
-        [DllImport(NativeLibraryName, EntryPoint = "FuzeAPI_BattleInit")]
+        [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FuzeAPI_BattleInit")]
+        [return: MarshalAsAttribute(UnmanagedType.I1)]
         static extern bool FuzeAPI_BattleInit(long gameId);
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl)]
@@ -22,7 +23,7 @@ namespace LanneBex
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl)]
         static extern void FuzeAPI_RunCallbacks();
 
-        [DllImport(NativeLibraryName, EntryPoint = "FuzeAPI_RegisterCallback")]
+        [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FuzeAPI_RegisterCallback")]
         static extern void FuzeAPI_RegisterCallback(IntPtr pCallback);
 		#endregion
 
@@ -161,7 +162,7 @@ namespace LanneBex
                 }
                 catch (System.Exception ex)
                 {
-                    Console.WriteLine(ex.Message);
+                    UnityEngine.Debug.LogError(ex.Message);
                 }
             }
 

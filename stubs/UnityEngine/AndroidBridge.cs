@@ -1,6 +1,7 @@
 // Stand-in for Unity's Android bridge, standing in for the JVM: Java objects are C# objects behind
 // handles, a Java class name maps to a C# class of the console stand-in (ConsoleStandIn.JavaClasses),
-// and calls are dispatched by method name. Only the members that src/ uses.
+// and calls are dispatched by method name. Only the members that src/ uses, and a reference count
+// for tests.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,6 +64,11 @@ namespace UnityEngine
 		public static IntPtr NewGlobalRef(IntPtr obj) => NewReference(Dereference(obj));
 
 		public static void DeleteLocalRef(IntPtr obj) => references.Remove(obj);
+
+		public static void DeleteGlobalRef(IntPtr obj) => references.Remove(obj);
+
+		/// <summary>Stand-in only, for tests: how many live references point to the object.</summary>
+		public static int ReferencesTo(object target) => references.Values.Count(each => Equals(each, target));
 
 		/// <summary>Zero unless the class has the method with exactly that signature, as JNI does.</summary>
 		public static IntPtr GetMethodID(IntPtr clazz, string name, string sig) => FindMethod(clazz, name, sig, false);

@@ -188,12 +188,12 @@ EXPORT void FuzeStandIn_AddFriend(i64 id, const char *name, const char *avatar, 
 
 // ---- Battle service ---------------------------------------------------------------------
 
-EXPORT BOOL32 FuzeAPI_BattleInit(i64 id)
+EXPORT bool FuzeAPI_BattleInit(i64 id)
 {
     gameId = id;
     running = true;
     Queue(CB_USER_LOGIN, User_Login_t{OK, self.id});
-    return 1;
+    return true;
 }
 
 EXPORT bool FuzeAPI_BattleIsRunning() { return running; }

@@ -75,16 +75,18 @@ namespace tv.lannebex.sdk
             try
             {
                 string className 		= "tv/lannebex/sdk/FuzeUnityPlugin";
-                // This runs on every lookup, so each wrapper call finds the class again and
-                // overwrites the cached pointer with a new global reference.
+                // This runs on every lookup, so each wrapper call finds the class again; the global
+                // reference of the lookup before is released first, so only one is kept.
+                AndroidJNI.DeleteGlobalRef(_jcFuzeUnityPlugin);
                 _jcFuzeUnityPlugin 	    = AndroidJNI.FindClass( className );
                 if (_jcFuzeUnityPlugin != IntPtr.Zero)
                 {
                     // FindClass returns a local reference that dies when the current native frame
                     // returns; promoting it to a global reference lets the cached class pointer
-                    // stay valid across later calls. The local reference itself is not deleted
-                    // here.
-                    _jcFuzeUnityPlugin = AndroidJNI.NewGlobalRef(_jcFuzeUnityPlugin);
+                    // stay valid across later calls. The local reference is then deleted.
+                    IntPtr localClass = _jcFuzeUnityPlugin;
+                    _jcFuzeUnityPlugin = AndroidJNI.NewGlobalRef(localClass);
+                    AndroidJNI.DeleteLocalRef(localClass);
                 }
                 else
                 {
@@ -629,8 +631,9 @@ namespace tv.lannebex.sdk
             resultPtr = AndroidJNI.CallStaticObjectMethod(_jcFuzeUnityPlugin, _jmSetDeveloperId, new[]{new jvalue{l = jniDeveloperId}});
             AndroidJNI.DeleteLocalRef(jniDeveloperId);
             // If the Java method returns null, resultPtr is zero; what GetStringUTFChars then
-            // returns is decided by Unity. The local reference to the result is not deleted here.
+            // returns is decided by Unity. The local reference to the result is deleted once read.
             String result = AndroidJNI.GetStringUTFChars(resultPtr);
+            AndroidJNI.DeleteLocalRef(resultPtr);
             return result;
         }
         /// <summary>
@@ -670,9 +673,10 @@ namespace tv.lannebex.sdk
                 return null;
             }
             // playerNum is 1-based according to the parameter doc (1 is the first user). The
-            // returned local String reference is converted to a managed string.
+            // returned local String reference is converted to a managed string, then deleted.
             IntPtr resultPtr = AndroidJNI.CallStaticObjectMethod(_jcFuzeUnityPlugin, _jmGetUserName, new[]{new jvalue{i = playerNum}});
             String result = AndroidJNI.GetStringUTFChars(resultPtr);
+            AndroidJNI.DeleteLocalRef(resultPtr);
             return result;
         }
 
@@ -1057,18 +1061,17 @@ namespace tv.lannebex.sdk
         {
             AndroidJavaClass jsdk = new AndroidJavaClass("tv/lannebex/sdk/FuzeUnityPlugin");
             AndroidJavaObject jBitmap = jsdk.CallStatic<AndroidJavaObject>("getUserDefaultAvatar", avatarId);
-            // jBitmap is dereferenced without a null check, so a null Java return fails here
-            // before the zero-pointer test runs.
-            IntPtr ptr = jBitmap.GetRawObject();
+            // A null Java return gives a zero pointer, which the check below logs.
+            IntPtr ptr = jBitmap == null ? IntPtr.Zero : jBitmap.GetRawObject();
             if (ptr == IntPtr.Zero)
             {
                 Debug.LogError("getUserDefaultAvatar Failed to get bitmap");
                 return null;
             }
             Bitmap bitmap = new Bitmap();
-            // This stores the raw pointer owned by jBitmap. No global reference is taken, so the
-            // pointer's lifetime is tied to that AndroidJavaObject.
-            bitmap.Instance = ptr;
+            // jBitmap's raw pointer dies with jBitmap, so the bitmap keeps a global reference of
+            // its own.
+            bitmap.Instance = AndroidJNI.NewGlobalRef(ptr);
             return bitmap;
         }
 
