@@ -589,11 +589,8 @@ public class LanneBexObject : MonoBehaviour
 	    					if(match2.Success)
 						{
 							FuzeSDK.CreateRoomResult result1 = new FuzeSDK.CreateRoomResult();
-							long userId = long.Parse(match2.Groups[1].Value);
-							string roomName = match2.Groups[2].Value;
-							
-							result1.setUserId(userId);
-							result1.setRoomName(roomName);
+							result1.setUserId(long.Parse(match2.Groups[1].Value));
+							result1.setRoomName(match2.Groups[2].Value);
 							
 							FuzeSDK.getCreateChatRoomListener()[hashValue].onSuccess(result1);
 						}
@@ -637,11 +634,8 @@ public class LanneBexObject : MonoBehaviour
 	    					if(match2.Success)
 						{
 							FuzeSDK.CreateRoomResult result1 = new FuzeSDK.CreateRoomResult();
-							long userId = long.Parse(match2.Groups[1].Value);
-							string roomName = match2.Groups[2].Value;
-							
-							result1.setUserId(userId);
-							result1.setRoomName(roomName);
+							result1.setUserId(long.Parse(match2.Groups[1].Value));
+							result1.setRoomName(match2.Groups[2].Value);
 							
 							FuzeSDK.getJoinChatRoomListener()[hashValue].onSuccess(result1);
 						}

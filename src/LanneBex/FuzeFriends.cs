@@ -71,7 +71,7 @@ namespace LanneBex
         {
             // A temporary native buffer the size of FriendGameInfo_t receives the data and is
             // always freed in finally, even if the native call or the copy throws.
-            IntPtr mPtr = Marshal.AllocHGlobal((int)Marshal.SizeOf(typeof(FriendGameInfo_t)));
+            IntPtr mPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(FriendGameInfo_t)));
             bool ret = false;
             try
             {

@@ -627,8 +627,7 @@ namespace tv.lannebex.sdk
             // NewStringUTF creates a local reference. It is released right after the call so
             // repeated calls do not fill the JNI local reference table.
             IntPtr jniDeveloperId = AndroidJNI.NewStringUTF(developerId);
-            IntPtr resultPtr = IntPtr.Zero;
-            resultPtr = AndroidJNI.CallStaticObjectMethod(_jcFuzeUnityPlugin, _jmSetDeveloperId, new[]{new jvalue{l = jniDeveloperId}});
+            IntPtr resultPtr = AndroidJNI.CallStaticObjectMethod(_jcFuzeUnityPlugin, _jmSetDeveloperId, new[]{new jvalue{l = jniDeveloperId}});
             AndroidJNI.DeleteLocalRef(jniDeveloperId);
             // If the Java method returns null, resultPtr is zero; what GetStringUTFChars then
             // returns is decided by Unity. The local reference to the result is deleted once read.
@@ -700,8 +699,7 @@ namespace tv.lannebex.sdk
             }
             // This returns -1 when the JNI lookup fails, so callers cannot tell that case apart
             // from a real id of -1.
-            long result = AndroidJNI.CallStaticLongMethod(_jcFuzeUnityPlugin, _jmGetUserId, new[]{new jvalue{i = playerNum}});
-            return result;
+            return AndroidJNI.CallStaticLongMethod(_jcFuzeUnityPlugin, _jmGetUserId, new[]{new jvalue{i = playerNum}});
         }
         /// <summary>
         /// Puts the game achievement.
@@ -741,9 +739,8 @@ namespace tv.lannebex.sdk
         {
             JniFound_checkGameAchievement();
 
-            // The default is false, so any lookup failure reads the same as an achievement that
-            // has not been reached.
-            Boolean result = false;
+            // Any lookup failure gives false, which reads the same as an achievement that has not
+            // been reached.
             if (_jcFuzeUnityPlugin == IntPtr.Zero)
             {
                 Debug.LogError("_jcFuzeUnityPlugin is not initialized");
@@ -755,7 +752,7 @@ namespace tv.lannebex.sdk
                 return false;
             }
             IntPtr jniAchieveId = AndroidJNI.NewStringUTF(achieveId);
-            result = AndroidJNI.CallStaticBooleanMethod(_jcFuzeUnityPlugin, _jmCheckGameAchievement, new[]{
+            Boolean result = AndroidJNI.CallStaticBooleanMethod(_jcFuzeUnityPlugin, _jmCheckGameAchievement, new[]{
                                                                                                      new jvalue{j = userId},
                                                                                                      new jvalue{l = jniAchieveId}});
             AndroidJNI.DeleteLocalRef(jniAchieveId);
