@@ -668,7 +668,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmGetUserName == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmGetUserName is not initialized");
                 return null;
             }
             // playerNum is 1-based according to the parameter doc (1 is the first user). The
@@ -694,7 +694,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmGetUserId == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmGetUserId is not initialized");
                 return -1;
             }
             // This returns -1 when the JNI lookup fails, so callers cannot tell that case apart
@@ -718,7 +718,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmPutGameAchievement == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmPutGameAchievement is not initialized");
                 return;
             }
             IntPtr jniAchieveId = AndroidJNI.NewStringUTF(achieveId);
@@ -748,7 +748,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmCheckGameAchievement == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmCheckGameAchievement is not initialized");
                 return false;
             }
             IntPtr jniAchieveId = AndroidJNI.NewStringUTF(achieveId);
@@ -774,7 +774,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmRequestAuthentication == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmRequestAuthentication is not initialized");
                 return;
             }
             IntPtr jniProductCode = AndroidJNI.NewStringUTF(productCode);
@@ -807,7 +807,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmRequestPurchase == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmRequestPurchase is not initialized");
                 return;
             }
             IntPtr jniProductCode = AndroidJNI.NewStringUTF(productCode);
@@ -883,7 +883,7 @@ namespace tv.lannebex.sdk
             }
             if (_jmBackSendStatus == IntPtr.Zero)
             {
-                Debug.LogError("_jmUnityInitialized is not initialized");
+                Debug.LogError("_jmBackSendStatus is not initialized");
                 return;
             }
             IntPtr jniFlowNo = AndroidJNI.NewStringUTF(flowNo);
