@@ -6,7 +6,7 @@ namespace LanneBex
 {
 	public class FuzeBattleSDK
 	{
-	#region FuzeFriendSDK
+	#region Native imports
 		private const string NativeLibraryName = "fuzeapi";
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "FuzeAPI_BattleInit")]
@@ -33,7 +33,7 @@ namespace LanneBex
         /// One receiver per callback struct type; registering the same type again replaces and
         /// disposes the previous receiver.
         /// </summary>
-        private static Dictionary<Type, IDisposable> mDisposes = new Dictionary<Type, IDisposable>();
+        private static Dictionary<Type, IDisposable> mReceivers = new Dictionary<Type, IDisposable>();
 
         public delegate void DispatchDelegate<T>(T param);
         /// <summary>
@@ -44,20 +44,20 @@ namespace LanneBex
         {
             Type type = typeof(T);
 
-            IDisposable old_ido = null;
-            if (mDisposes.ContainsKey(type))
+            IDisposable oldReceiver = null;
+            if (mReceivers.ContainsKey(type))
             {
-                old_ido = mDisposes[type];
+                oldReceiver = mReceivers[type];
             }
             
             // The new receiver is built and registered natively before the old one is disposed, so
             // there is no moment with no receiver for this type.
-            IDisposable ido = new Receiver<T>(callback);
-            mDisposes[type] = ido;
+            IDisposable receiver = new Receiver<T>(callback);
+            mReceivers[type] = receiver;
 
-            if (old_ido != null)
+            if (oldReceiver != null)
             {
-                old_ido.Dispose();
+                oldReceiver.Dispose();
             }
         }
 
@@ -70,11 +70,11 @@ namespace LanneBex
         {
             // Receivers are disposed before the native shutdown and the map is cleared, so a later
             // Init starts with no handlers until they are registered again.
-            foreach (IDisposable ido in mDisposes.Values)
+            foreach (IDisposable receiver in mReceivers.Values)
             {
-                ido.Dispose();
+                receiver.Dispose();
             }
-            mDisposes.Clear();
+            mReceivers.Clear();
 
             FuzeAPI_BattleShutdown();
         }
@@ -102,7 +102,7 @@ namespace LanneBex
 
             public Receiver(DispatchDelegate<T> func)
             {
-                myfunc += func;
+                handler += func;
 
                 BuildCCallbackBase();
 
@@ -142,7 +142,7 @@ namespace LanneBex
                 }
             }
 
-            private event DispatchDelegate<T> myfunc;
+            private event DispatchDelegate<T> handler;
 
             /// <summary>
             /// Invoked from native code with the registered object as thisptr; param points to a
@@ -152,12 +152,12 @@ namespace LanneBex
             {
                 try
                 {
-                    UnityEngine.Debug.Log("OnReceived..... myfunc  " + myfunc);
-                    if (myfunc != null)
+                    UnityEngine.Debug.Log("OnReceived..... handler  " + handler);
+                    if (handler != null)
                     {
                         // Copies the native struct into a managed T before calling the handler, so
                         // the handler never holds the native pointer.
-                        myfunc((T)Marshal.PtrToStructure(param, typeof(T)));
+                        handler((T)Marshal.PtrToStructure(param, typeof(T)));
                     }
                 }
                 catch (System.Exception ex)
