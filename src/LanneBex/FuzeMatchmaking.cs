@@ -60,7 +60,7 @@ namespace LanneBex
         static extern int IFuzeMatchmaking_LeaveRoom(long roomId);
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "IFuzeMatchmaking_InviteUserIntoRoom")]
-        static extern int IFuzeMatchmaking_InviteUserIntoRoom(long steamIDRoom, long steamIDInvitee);
+        static extern int IFuzeMatchmaking_InviteUserIntoRoom(long roomId, long userInvitee);
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "IFuzeMatchmaking_RequestRoomMembers")]
         static extern int IFuzeMatchmaking_RequestRoomMembers(long roomId);
@@ -86,7 +86,7 @@ namespace LanneBex
         static extern int IFuzeMatchmaking_SetRoomDataByKey(long roomId, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "LanneBex.UTF8Marshaler")] string pchKey, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "LanneBex.UTF8Marshaler")] string pchValue, int type);
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "IFuzeMatchmaking_GetRoomDataCount")]
-        static extern int IFuzeMatchmaking_GetRoomDataCount(long steamIDRoom);
+        static extern int IFuzeMatchmaking_GetRoomDataCount(long roomId);
 
         [DllImport(NativeLibraryName, CallingConvention = CallingConvention.Cdecl, EntryPoint = "IFuzeMatchmaking_GetRoomDataByIndex")]
         [return: MarshalAs(UnmanagedType.I1)]
@@ -214,7 +214,7 @@ namespace LanneBex
         #region "RoomList APIs"
 
         /// <summary>
-        /// request room list from server. Room lists are not fetched automatically.An application should call RequestRoomList if it needs it.LobbyMatchListCallback_t results.
+        /// request room list from server. Room lists are not fetched automatically.An application should call RequestRoomList if it needs it.RoomList_t results.
         /// </summary>
         /// <returns>Returning 0 mean OK, No other means error.</returns>
         public static int RequestRoomList()
@@ -238,7 +238,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// Filters the lobby list to only include rooms with a numerical filter on a specific key. This will compare the supplied value to the value set on the room.
+        /// Filters the room list to only include rooms with a numerical filter on a specific key. This will compare the supplied value to the value set on the room.
         /// </summary>
         /// <param name="pchKeyToMatch">key to be matched</param>
         /// <param name="nValueToMatch">value to be matched</param>
@@ -251,7 +251,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// Filters the lobby list to only include rooms which have at most the specified number of results.
+        /// Filters the room list to only include rooms which have at most the specified number of results.
         /// </summary>
         /// <param name="cMaxResults">number of results</param>
         public static void AddRequestRoomListResultCountFilter(int cMaxResults)
@@ -289,7 +289,7 @@ namespace LanneBex
         #region "Room Member APIs"
 
         /// <summary>
-        ///create new room. You will receive a LobbyCreatedCallback_t callback when this operation is completed
+        ///create new room. You will receive a RoomCreated_t callback when this operation is completed
         /// </summary>
         /// <param name="roomName">Default roomName is userName</param>
         /// <param name="eRoomType">Default eRoomType = k_ERoomTypePublic</param>
@@ -336,7 +336,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// accept or refuse invitation, invitation comes from LobbyInviteCallback_t
+        /// accept or refuse invitation, invitation comes from RoomBeInvited_t
         /// </summary>
         /// <param name="roomId">room id</param>
         /// <param name="userId">user id of invitee</param>
@@ -348,7 +348,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// request room member from server. Call RoomMembersCallback_t if success.
+        /// request room member from server. Call RoomMemberUpdate_t if success.
         /// </summary>
         /// <param name="roomId">room id</param>
         /// <returns></returns>
@@ -358,7 +358,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// get the given room member data object by index. RoomMemberInfo. Call after receiving callback from RoomMembersCallback_t
+        /// get the given room member data object by index. RoomMemberInfo. Call after receiving callback from RoomMemberUpdate_t
         /// </summary>
         /// <param name="roomId">room id</param>
         /// <param name="iMember">member index (from 0)</param>
@@ -396,7 +396,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// request room data from server. Call RoomDataCallback_t if success.
+        /// request room data from server. Call RoomDataUpdate_t if success.
         /// </summary>
         /// <param name="roomId">room id</param>
         /// <returns></returns>
@@ -416,7 +416,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// get the given room data object by index. RoomData. Call after receiving callback from RoomDataCallback_t
+        /// get the given room data object by index. RoomData. Call after receiving callback from RoomDataUpdate_t
         /// </summary>
         /// <param name="roomId">room id</param>
         /// <param name="index">room data index (from 0)</param>
@@ -514,7 +514,7 @@ namespace LanneBex
         #region "APIs For Ingame Battle"
 
         /// <summary>
-        /// Start game as a host. The members in this room will be informed that the game is starting immediately.  LobbyStartCallback_t will be sent to both clients.
+        /// Start game as a host. The members in this room will be informed that the game is starting immediately.  RoomSignal_t will be sent to both clients.
         /// </summary>
         /// <param name="roomId">room id to start game</param>
         public static int Start(long roomId)
@@ -525,7 +525,7 @@ namespace LanneBex
 
 
         /// <summary>
-        /// Ready cancel as client. The host will be informed that the user is no longer ready to start. LobbyStartCallback_t will be sent to both clients.
+        /// Ready cancel as client. The host will be informed that the user is no longer ready to start. RoomSignal_t will be sent to both clients.
         /// </summary>
         /// <param name="roomId">room id of cancel ready</param>
         public static int ReadyCancel(long roomId)
@@ -534,7 +534,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// Ready to start as a client. The host will be informed that the user is ready to start. LobbyStartCallback_t will be sent to both clients.
+        /// Ready to start as a client. The host will be informed that the user is ready to start. RoomSignal_t will be sent to both clients.
         /// </summary>
         /// <param name="roomId">room id of client to be ready</param>
         public static int Ready(long roomId)
@@ -707,7 +707,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// Request give room's metadata.LobbyDataUpdated_t if successful
+        /// Request give room's metadata.RoomProperties_t if successful
         /// </summary>
         /// <param name="roomId">room id</param>
         /// <returns>returning 0 if success,others if fail</returns>
@@ -719,7 +719,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// Request group list from server. Iterate the results using GetGroupIDByIndex.LobbyMatchListCallback_t
+        /// Request group list from server. Iterate the results using GetGroupIDByIndex.RoomList_t
         /// </summary>
         /// <returns></returns>
         public static int RequestGroupList()
@@ -739,7 +739,7 @@ namespace LanneBex
         }
 
         /// <summary>
-        /// create new group. You will receive a LobbyCreatedCallback_t callback when the operation is completed
+        /// create new group. You will receive a RoomCreated_t callback when the operation is completed
         /// </summary>
         /// <param name="groupName">group's name</param>
         /// <param name="cMaxMembers">group's max members count allowed</param>
