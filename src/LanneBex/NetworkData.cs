@@ -147,12 +147,12 @@ namespace LanneBex
     };
 
 	/// <summary>
-	/// k_iCallback must equal the CallbackIdentity value, and each identifier must be unique across
+	/// CallbackIdentity takes the record's k_iCallback, and each identifier must be unique across
 	/// these records. The long is aligned to offset 8, which leaves 4 padding bytes after rpyCode,
 	/// so the record is 16 bytes in all.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)] 
-	[CallbackIdentity(1)]
+	[CallbackIdentity(User_Login_t.k_iCallback)]
 	public struct User_Login_t
 	{
 		public const int k_iCallback = 1;
@@ -161,7 +161,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)] 
-	[CallbackIdentity(2)]
+	[CallbackIdentity(User_Logout_t.k_iCallback)]
 	public struct User_Logout_t
 	{
 		public const int k_iCallback = 2;
@@ -170,7 +170,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(3)]
+	[CallbackIdentity(UserStateChange_t.k_iCallback)]
 	public struct UserStateChange_t
 	{
 		public const int k_iCallback = 3;
@@ -179,7 +179,7 @@ namespace LanneBex
 	};
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(5)]
+    [CallbackIdentity(RoomList_t.k_iCallback)]
     public struct RoomList_t
     {
         public const int k_iCallback = 5;
@@ -188,7 +188,7 @@ namespace LanneBex
     };
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(6)]
+    [CallbackIdentity(RoomCreated_t.k_iCallback)]
     public struct RoomCreated_t
     {
         public const int k_iCallback = 6;
@@ -198,7 +198,7 @@ namespace LanneBex
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(7)]
+	[CallbackIdentity(RoomEnter_t.k_iCallback)]
 	public struct RoomEnter_t
 	{
 		public const int k_iCallback = 7;
@@ -218,7 +218,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(9)]
+	[CallbackIdentity(RoomInvite_t.k_iCallback)]
 	public struct RoomInvite_t
 	{
 		public const int k_iCallback = 9;
@@ -226,7 +226,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(8)]
+	[CallbackIdentity(RoomUserStatusUpdate_t.k_iCallback)]
 	public struct RoomUserStatusUpdate_t
 	{
 		public const int k_iCallback = 8;
@@ -239,7 +239,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(10)]
+	[CallbackIdentity(RoomBeInvited_t.k_iCallback)]
 	public struct RoomBeInvited_t
 	{
 		public const int k_iCallback = 10;
@@ -253,7 +253,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(11)]
+	[CallbackIdentity(RoomBeInvitedReply_t.k_iCallback)]
 	public struct RoomBeInvitedReply_t
 	{
 		public const int k_iCallback = 11;
@@ -266,7 +266,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(12)]
+	[CallbackIdentity(RoomDataUpdate_t.k_iCallback)]
 	public struct RoomDataUpdate_t
 	{
 		public const int k_iCallback = 12;
@@ -275,7 +275,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(13)]
+	[CallbackIdentity(RoomMemberUpdate_t.k_iCallback)]
 	public struct RoomMemberUpdate_t
 	{
 		public const int k_iCallback = 13;
@@ -285,7 +285,7 @@ namespace LanneBex
 	};
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(14)]
+    [CallbackIdentity(RoomPropertiesUpdate_t.k_iCallback)]
     public struct RoomPropertiesUpdate_t
     {
         public const int k_iCallback = 14;
@@ -300,7 +300,7 @@ namespace LanneBex
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(25)]
+    [CallbackIdentity(RoomProperties_t.k_iCallback)]
     public struct RoomProperties_t
     {
         public const int k_iCallback = 25;
@@ -316,7 +316,7 @@ namespace LanneBex
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(15)]
+	[CallbackIdentity(RoomChatMsg_t.k_iCallback)]
 	public struct RoomChatMsg_t
 	{
 		public const int k_iCallback = 15;
@@ -332,7 +332,7 @@ namespace LanneBex
 	}
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(16)]
+	[CallbackIdentity(RoomKick_t.k_iCallback)]
 	public struct RoomKick_t
 	{
 		public const int k_iCallback = 16;
@@ -340,7 +340,7 @@ namespace LanneBex
 	};
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(17)]
+	[CallbackIdentity(RoomBeKicked_t.k_iCallback)]
 	public struct RoomBeKicked_t
 	{
 		public const int k_iCallback = 17;
@@ -349,7 +349,7 @@ namespace LanneBex
 	};
 
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-	[CallbackIdentity(18)]
+	[CallbackIdentity(RoomSignal_t.k_iCallback)]
 	public struct RoomSignal_t
 	{
 		public const int k_iCallback = 18;
@@ -360,7 +360,7 @@ namespace LanneBex
 	};
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(21)]
+    [CallbackIdentity(Network_Connected_t.k_iCallback)]
     public struct Network_Connected_t
     {
         public const int k_iCallback = 21;
@@ -368,7 +368,7 @@ namespace LanneBex
     };
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(22)]
+    [CallbackIdentity(Network_Disconnected_t.k_iCallback)]
     public struct Network_Disconnected_t
     {
         public const int k_iCallback = 22;
@@ -376,7 +376,7 @@ namespace LanneBex
     };
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(19)]
+    [CallbackIdentity(P2PSessionRequest_t.k_iCallback)]
     public struct P2PSessionRequest_t
     {
 	    public const int k_iCallback = 19;
@@ -390,7 +390,7 @@ namespace LanneBex
     };
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(20)]
+    [CallbackIdentity(P2PSessionConnectStatus_t.k_iCallback)]
     public struct P2PSessionConnectStatus_t
     {
 	    public const int k_iCallback = 20;
@@ -412,7 +412,7 @@ namespace LanneBex
     };
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(23)]
+    [CallbackIdentity(P2PTestNotify_t.k_iCallback)]
     public struct P2PTestNotify_t
     {
 	    public const int k_iCallback = 23;
@@ -431,7 +431,7 @@ namespace LanneBex
     };
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-    [CallbackIdentity(24)]
+    [CallbackIdentity(Msg_Request_timeout_t.k_iCallback)]
     public struct Msg_Request_timeout_t
     {
 	    public const int k_iCallback = 24;
