@@ -7,8 +7,8 @@ using Xunit;
 
 namespace LanneBexFuze.Tests
 {
-    /// <summary>Jobs C, D and E, through the wrappers over the native stand-in, with callbacks
-    /// received through RegisterCallback and UpdateReceiver as a game does.</summary>
+    /// <summary>The battle service, matchmaking and friends, through the wrappers over the native
+    /// stand-in, with callbacks received through RegisterCallback and UpdateReceiver as a game does.</summary>
     public class BattleTests : IDisposable
     {
         [DllImport("fuzeapi")]

@@ -35,7 +35,7 @@ namespace LanneBexFuze.Tests
         public void onRecordFinish(string path, bool success) => Got.Add(path + " " + success);
     }
 
-    /// <summary>Jobs A: the console's messages, delivered to the scene object as the engine does.</summary>
+    /// <summary>The console's messages, delivered to the scene object as the engine does.</summary>
     public class ConsoleMessageTests
     {
         static readonly GameObject receiver = new GameObject("LanneBexObject");

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace LanneBexFuze.Tests
 {
-    /// <summary>Jobs B: a game's calls reach the console's Java plugin, and its answers come back.</summary>
+    /// <summary>A game's calls reach the console's Java plugin, and its answers come back.</summary>
     public class PluginTests
     {
         public PluginTests()
