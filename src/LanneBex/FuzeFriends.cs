@@ -71,19 +71,19 @@ namespace LanneBex
         {
             // A temporary native buffer the size of FriendGameInfo_t receives the data and is
             // always freed in finally, even if the native call or the copy throws.
-            IntPtr mPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(FriendGameInfo_t)));
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(FriendGameInfo_t)));
             bool ret = false;
             try
             {
-                ret = IFuzeFriends_GetFriendGamePlaying(friendId, mPtr);
+                ret = IFuzeFriends_GetFriendGamePlaying(friendId, ptr);
                 if (ret)
                 {
-                    infoRef = (FriendGameInfo_t)Marshal.PtrToStructure(mPtr, typeof(FriendGameInfo_t));
+                    infoRef = (FriendGameInfo_t)Marshal.PtrToStructure(ptr, typeof(FriendGameInfo_t));
                 }
             }
             finally
             {
-                Marshal.FreeHGlobal(mPtr);
+                Marshal.FreeHGlobal(ptr);
             }
             return ret;
         }
